@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
+using System.Threading;
+
+namespace DuplexService
+{
+    /// <summary>
+    /// Each call keeps its thread busy for as long as the service lives, pushing prices to the
+    /// caller on a timer.
+    /// </summary>
+    public class StockService : IDuplexService
+    {
+        private IDuplexClient client;
+
+        public void RequestPrice(string stocksyb)
+        {
+            this.client = OperationContext.Current.GetCallbackChannel<IDuplexClient>();
+            // Stock in which prices are wanted.
+            List<string> syblist = new List<string>();
+            syblist.Add("Yahoo");
+            syblist.Add("Microsoft");
+            syblist.Add("Google");
+            IEnumerable<string> ans = from s in syblist
+                                      where s == stocksyb
+                                      select s;
+            // Names in the list are distinct, so SingleOrDefault finds at most one; a null or
+            // unknown symbol gives null.
+            string didyougetsomething = ans.SingleOrDefault();
+            if (didyougetsomething == null)
+            {
+                client.PushPrices("Invalid Stock Request");
+                return;
+            }
+            //Setup a Timer
+            using (Timer t = new Timer(new TimerCallback(PushData), stocksyb, 1000, 1000))
+            {
+                //Sleep to keep timer running
+                Thread.Sleep(-1);
+            }
+        }
+        Random num = new Random();
+        void PushData(Object o)
+        {
+            // The upper bound is exclusive, so prices run from 201 to 204.
+            string s = num.Next(201, 205).ToString();
+            client.PushPrices(s);
+        }
+    }
+}
