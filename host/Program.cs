@@ -1,5 +1,6 @@
 using System;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using System.Threading;
 
 namespace DuplexService
@@ -13,6 +14,12 @@ namespace DuplexService
         {
             ServiceHostBase host = new PollingDuplexServiceHostFactory().CreateServiceHost(typeof(StockService).FullName, new Uri[] { address });
             host.Open();
+            // Mono's mex endpoint answers only from this exporter, which it never fills as .NET does.
+            MetadataExporter exporter = host.Description.Behaviors.Find<ServiceMetadataBehavior>().MetadataExporter;
+            foreach (ServiceEndpoint endpoint in host.Description.Endpoints)
+            {
+                exporter.ExportEndpoint(endpoint);
+            }
             return host;
         }
 

@@ -11,6 +11,7 @@ namespace DuplexService
         public PollingDuplexSimplexServiceHost(params Uri[] addresses)
         {
             base.InitializeDescription(typeof(StockService), new UriSchemeKeyedCollection(addresses));
+            base.Description.Behaviors.Add(new ServiceMetadataBehavior());
         }
 
         protected override void InitializeRuntime()

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
 using DuplexService;
 using Xunit;
 
@@ -48,5 +50,14 @@ public class StockServiceTests
         Assert.True(client.Pushed.TryTake(out message, 5000));
         Assert.Equal("Invalid Stock Request", message);
         Assert.False(client.Pushed.TryTake(out message, 1500));
+    }
+
+    [Fact]
+    public void MexPublishesTheContract()
+    {
+        MetadataExchangeClient mex = new MetadataExchangeClient(new Uri(Address + "/mex"), MetadataExchangeClientMode.MetadataExchange);
+        ContractDescription contract = new WsdlImporter(mex.GetMetadata()).ImportAllContracts().Single(c => c.Name == "IDuplexService");
+        Assert.Equal("Silverlight", contract.Namespace);
+        Assert.Equal(new[] { "PushPrices", "RequestPrice" }, contract.Operations.Select(o => o.Name).OrderBy(n => n));
     }
 }
