@@ -6,7 +6,7 @@ using System.Threading;
 namespace DuplexService
 {
     /// <summary>
-    /// Start program: does the web server's part, building the host through the factory.
+    /// Start program: builds the host through the factory, as a web server does.
     /// </summary>
     public static class Program
     {
@@ -14,7 +14,7 @@ namespace DuplexService
         {
             ServiceHostBase host = new PollingDuplexServiceHostFactory().CreateServiceHost(typeof(StockService).FullName, new Uri[] { address });
             host.Open();
-            // Mono's mex endpoint answers only from this exporter, which it never fills as .NET does.
+            // Mono's mex endpoint answers only from this exporter, which it never fills.
             MetadataExporter exporter = host.Description.Behaviors.Find<ServiceMetadataBehavior>().MetadataExporter;
             foreach (ServiceEndpoint endpoint in host.Description.Endpoints)
             {

@@ -1,8 +1,5 @@
-// Stand-in for the Silverlight SDK's server-side PollingDuplexBindingElement
-// (System.ServiceModel.PollingDuplex.dll), which no package registry serves. Mono's HTTP transport
-// gives only request/reply channels and Mono has no composite duplex, so this carries each duplex
-// session over Mono's own net.tcp transport with binary encoding instead, at the same host and
-// path and the HTTP port + 1.
+// Stand-in for the Silverlight SDK's PollingDuplexBindingElement, which no registry serves. Mono's
+// HTTP transport has no duplex, so each session goes over Mono's net.tcp at the HTTP port + 1.
 namespace System.ServiceModel.Channels
 {
     public class PollingDuplexBindingElement : BindingElement
@@ -44,9 +41,7 @@ namespace System.ServiceModel.Channels
             return new UriBuilder(http) { Scheme = "net.tcp", Port = http.Port + 1 }.Uri;
         }
 
-        /// <summary>
-        /// Mono's TCP factory refuses an http via, so channels are made with its net.tcp form.
-        /// </summary>
+        // Mono's TCP factory refuses an http via.
         private class Factory<T> : ChannelFactoryBase<T>
         {
             private readonly IChannelFactory<T> inner;
