@@ -9,12 +9,12 @@ using System.Threading;
 namespace DuplexService
 {
     /// <summary>
-    /// Each call keeps its thread busy for as long as the service lives, pushing prices to the
-    /// caller on a timer.
+    /// Each call keeps its thread busy until its caller is gone, pushing prices to it on a timer.
     /// </summary>
     public class StockService : IDuplexService
     {
         private IDuplexClient client;
+        private readonly ManualResetEvent clientGone = new ManualResetEvent(false);
 
         public void RequestPrice(string stocksyb)
         {
@@ -38,8 +38,8 @@ namespace DuplexService
             //Setup a Timer
             using (Timer t = new Timer(new TimerCallback(PushData), stocksyb, 1000, 1000))
             {
-                //Sleep to keep timer running
-                Thread.Sleep(-1);
+                //Wait to keep timer running
+                clientGone.WaitOne();
             }
         }
         Random num = new Random();
@@ -47,7 +47,15 @@ namespace DuplexService
         {
             // The upper bound is exclusive, so prices run from 201 to 204.
             string s = num.Next(201, 205).ToString();
-            client.PushPrices(s);
+            try
+            {
+                client.PushPrices(s);
+            }
+            catch
+            {
+                // The client is gone; a throw here would end the host.
+                clientGone.Set();
+            }
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
+using System.Threading;
 using DuplexService;
 using Xunit;
 
@@ -15,6 +16,7 @@ public class StockServiceTests
     private class Client : IDuplexClient
     {
         public readonly BlockingCollection<string> Pushed = new BlockingCollection<string>();
+        public IDuplexService Channel;
 
         public void PushPrices(string p)
         {
@@ -26,7 +28,7 @@ public class StockServiceTests
     {
         Client client = new Client();
         CustomBinding binding = new CustomBinding(new PollingDuplexBindingElement(), new BinaryMessageEncodingBindingElement(), new HttpTransportBindingElement());
-        new DuplexChannelFactory<IDuplexService>(client, binding, new EndpointAddress(Address)).CreateChannel().RequestPrice(symbol);
+        (client.Channel = new DuplexChannelFactory<IDuplexService>(client, binding, new EndpointAddress(Address)).CreateChannel()).RequestPrice(symbol);
         return client;
     }
 
@@ -40,6 +42,10 @@ public class StockServiceTests
             Assert.True(client.Pushed.TryTake(out price, 5000));
             Assert.InRange(int.Parse(price), 201, 204);
         }
+        // A client gone must leave the host serving others.
+        ((ICommunicationObject)Request("Yahoo").Channel).Abort();
+        Thread.Sleep(3000);
+        Assert.True(Request("Microsoft").Pushed.TryTake(out string next, 5000));
     }
 
     [Fact]
