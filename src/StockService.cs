@@ -24,13 +24,13 @@ namespace DuplexService
             syblist.Add("Yahoo");
             syblist.Add("Microsoft");
             syblist.Add("Google");
-            IEnumerable<string> ans = from s in syblist
-                                      where s == stocksyb
-                                      select s;
+            IEnumerable<string> matches = from s in syblist
+                                          where s == stocksyb
+                                          select s;
             // Names in the list are distinct, so SingleOrDefault finds at most one; a null or
             // unknown symbol gives null.
-            string didyougetsomething = ans.SingleOrDefault();
-            if (didyougetsomething == null)
+            string match = matches.SingleOrDefault();
+            if (match == null)
             {
                 client.PushPrices("Invalid Stock Request");
                 return;
@@ -42,11 +42,11 @@ namespace DuplexService
                 clientGone.WaitOne();
             }
         }
-        Random num = new Random();
+        Random random = new Random();
         void PushData(Object o)
         {
             // The upper bound is exclusive, so prices run from 201 to 204.
-            string s = num.Next(201, 205).ToString();
+            string s = random.Next(201, 205).ToString();
             try
             {
                 client.PushPrices(s);
